@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+using System.Windows.Forms;
+using System.IO;
+using JaltaVan.Configuration;
+using System.Net;
+using System.Security.Cryptography;
+using System.Diagnostics;
+namespace DalraVan
+{
+    public partial class frmhiscores : Form
+    {
+        public string downloadURL(string fromURL) 
+        {
+            WebClient webclient = new WebClient();
+            UTF8Encoding utf8 = new UTF8Encoding();            
+            string webresult = utf8.GetString( webclient.DownloadData ( fromURL));
+            return webresult;
+        }
+        public int IsEligible_Internet(int score)
+        {
+            // asks the internet site if this score is eligible for the High Scores list
+            string test = "http://scores.example/hiscore/hiscores.php?action=eligible&score=" + 
+                score.ToString() + "&gameid=" + gamewebid.ToString();
+            Debug.Print(test);
+            string result = downloadURL(test);
+            int resultChange = Int32.Parse(result);
+            if (resultChange > 10 || resultChange < 1)
+                return 0;
+            else
+                return resultChange;            
+        }
+
+        public void SubmitInternetScore(string Name, int score)
+        {
+            Name = Name.Replace('&', ' ');
+            string tohash = gamewebid.ToString() + Name + score.ToString();
+            string hashvalue = PhpCompatible.Md5Hash(tohash);
+            string URLDownload = "http://scores.example/hiscore/hiscores.php?action=submit" +
+                "&gameid=" + gamewebid.ToString() +
+                "&name=" + Name +
+                "&score=" + score.ToString() +
+                "&hashvalue=" + hashvalue;
+        }
+        public int IsEligible(int score)
+        {
+            // returns 0 if not eligable, else returns the position...
+            int position = 0;
+            foreach (HighScoreItem item in HighScores )
+            {
+                position++;
+                if (item.Score < score)
+                {
+                    return position;
+                }
+            }
+            return 0;
+        }
+        public void PostScore(string Name, int score)
+        {
+            LinkedListNode<HighScoreItem> CurNode = HighScores.First;
+            while (CurNode != null)
+            {
+                if (CurNode.Value.Score < score)
+                {
+                    LinkedListNode<HighScoreItem> CurrentNode = CurNode;
+                    CurNode = HighScores.Last;
+                    while(CurNode != CurrentNode)
+                    {
+                        CurNode.Value = CurNode.Previous.Value;
+                        CurNode = CurNode.Previous;
+                    }
+                    CurrentNode.Value = new HighScoreItem(Name, score);
+                    CurNode = null;
+                }
+                if (CurNode != null) CurNode = CurNode.Next;
+            }
+        }
+
+        public string getdefaultINIFilename()
+        {
+
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "hiscores.ini");
+
+        }
+        private int gamewebid = -1;
+        
+        private string hiscoreINIfile = "";
+        private INIFile hiscoreINI = null;
+        private LinkedList<HighScoreItem> HighScores;
+        public frmhiscores(int webid)
+        {
+            gamewebid = webid;
+            InitializeComponent();
+            hiscoreINIfile = getdefaultINIFilename();
+            Loadhighscores(hiscoreINIfile);
+        }
+        public frmhiscores(int webid,string INIFilename)
+        {
+            gamewebid = webid;
+            InitializeComponent();
+            Loadhighscores(INIFilename);        
+
+
+        }
+        private void Loadhighscores(string INIFilename)
+        {
+            hiscoreINI = new INIFile(INIFilename);
+            HighScores = new LinkedList<HighScoreItem>();
+            foreach (INIDataItem DI in hiscoreINI["Scores"].getValues())
+            {                
+                HighScores.AddLast(new HighScoreItem(DI.Name, Int32.Parse(DI.Value)));
+            }
+            lvwscores.Items.Clear();
+            ListViewItem lvi;
+            foreach (HighScoreItem item in HighScores)
+            {
+                lvi = new ListViewItem(new string[] { item.Name, item.Score.ToString() });
+                lvwscores.Items.Add(lvi);
+            }
+        }
+
+        private class HighScoreItem : IComparable<HighScoreItem>
+        {
+  
+        public string Name {
+                    get;
+                    set;
+                }
+                public int Score {
+                    get;
+                    set;
+                }
+                public HighScoreItem(string pName, int pScore) {
+                    Name = pName;
+                    Score = pScore;    
+                }
+
+                int IComparable<HighScoreItem>.CompareTo(HighScoreItem other) {
+                    return Score.CompareTo(other.Score);
+                }
+            }
+        public sealed class PhpCompatible
+        {
+            public static string Md5Hash(string pass)
+            {
+                     MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+                     byte[] val= md5.ComputeHash(Encoding.Default.GetBytes(pass));
+                     StringBuilder hash = new StringBuilder();
+                     for (int i = 0; i < val.Length; i++)
+                     {
+                         hash.AppendFormat("{0:x2}", val[i]);
+                     }
+                     return hash.ToString();
+ }
+        }
+
+    }
+}
