@@ -26,11 +26,16 @@ namespace DalraVan
         private void InitializeComponent()
         {
             this.lvwscores = new System.Windows.Forms.ListView();
+            this.colName = new System.Windows.Forms.ColumnHeader();
+            this.colScore = new System.Windows.Forms.ColumnHeader();
             this.cmdClose = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // lvwscores
             // 
+            this.lvwscores.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.colName,
+            this.colScore});
             this.lvwscores.FullRowSelect = true;
             this.lvwscores.Location = new System.Drawing.Point(4, 5);
             this.lvwscores.Name = "lvwscores";
@@ -38,6 +43,16 @@ namespace DalraVan
             this.lvwscores.TabIndex = 0;
             this.lvwscores.UseCompatibleStateImageBehavior = false;
             this.lvwscores.View = System.Windows.Forms.View.Details;
+            // 
+            // colName
+            // 
+            this.colName.Text = "Name";
+            this.colName.Width = 240;
+            // 
+            // colScore
+            // 
+            this.colScore.Text = "Score";
+            this.colScore.Width = 100;
             // 
             // cmdClose
             // 
@@ -47,6 +62,7 @@ namespace DalraVan
             this.cmdClose.TabIndex = 1;
             this.cmdClose.Text = "&Close";
             this.cmdClose.UseVisualStyleBackColor = true;
+            this.cmdClose.Click += new System.EventHandler(this.cmdClose_Click);
             // 
             // frmhiscores
             // 
@@ -67,6 +83,8 @@ namespace DalraVan
         }
 
         private System.Windows.Forms.ListView lvwscores;
+        private System.Windows.Forms.ColumnHeader colName;
+        private System.Windows.Forms.ColumnHeader colScore;
         private System.Windows.Forms.Button cmdClose;
     }
 }

@@ -43,6 +43,7 @@ namespace DalraVan
                 "&name=" + Name +
                 "&score=" + score.ToString() +
                 "&hashvalue=" + hashvalue;
+            downloadURL(URLDownload);
         }
         public int IsEligible(int score)
         {
@@ -77,6 +78,12 @@ namespace DalraVan
                 }
                 if (CurNode != null) CurNode = CurNode.Next;
             }
+            INISection scores = hiscoreINI["Scores"];
+            scores.INIItems.Clear();
+            foreach (HighScoreItem item in HighScores)
+                scores.INIItems.Add(new INIDataItem(item.Name, item.Score.ToString()));
+            hiscoreINI.SaveINI(hiscoreINIfile);
+            Loadhighscores(hiscoreINIfile);
         }
 
         public string getdefaultINIFilename()
@@ -101,6 +108,7 @@ namespace DalraVan
         {
             gamewebid = webid;
             InitializeComponent();
+            hiscoreINIfile = INIFilename;
             Loadhighscores(INIFilename);        
 
 
@@ -120,6 +128,11 @@ namespace DalraVan
                 lvi = new ListViewItem(new string[] { item.Name, item.Score.ToString() });
                 lvwscores.Items.Add(lvi);
             }
+        }
+
+        private void cmdClose_Click(object sender, EventArgs e)
+        {
+            Close();
         }
 
         private class HighScoreItem : IComparable<HighScoreItem>

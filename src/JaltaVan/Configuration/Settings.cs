@@ -251,7 +251,7 @@ namespace JaltaVan.Configuration {
 
             }
             if (GlobalsSection.INIItems.Count() > 0)
-                Sections.Add(GlobalsSection);
+                Sections.Insert(0, GlobalsSection);
 
 
         }
