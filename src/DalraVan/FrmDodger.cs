@@ -28,11 +28,12 @@ namespace DalraVan
         private void NewRound()
         {
             Color[] colors = { Color.Red, Color.Orange, Color.Gold, Color.Green, Color.Blue, Color.Purple };
-            ShapeRing circles = new ShapeRing(8, 40, 8, 0.05f, 0, i => new SolidBrush(colors[i % colors.Length]), null);
+            Func<int, Brush> brushes = i => new SolidBrush(colors[i % colors.Length]);
+            ShapeRing circles = new ShapeRing(8, 40, 8, 0.05f, 0, brushes, null);
             circles.expandedradius = 90;
             circles.expandedComponentRadius = 12;
             circles.ExpandedSpeed = 0.1f;
-            ShapeRing letters = new ShapeRing("DODGER", 75, 22, -0.03f, 0, i => new SolidBrush(colors[i % colors.Length]), null);
+            ShapeRing letters = new ShapeRing("DODGER", 75, 22, -0.03f, 0, brushes, null);
             letters.expandedradius = 150;
             letters.expandedComponentRadius = 26;
             letters.ExpandedSpeed = -0.06f;

@@ -83,7 +83,7 @@ namespace DalraVan
             foreach (HighScoreItem item in HighScores)
                 scores.INIItems.Add(new INIDataItem(item.Name, item.Score.ToString()));
             hiscoreINI.SaveINI(hiscoreINIfile);
-            Loadhighscores(hiscoreINIfile);
+            Showhighscores();
         }
 
         public string getdefaultINIFilename()
@@ -121,6 +121,10 @@ namespace DalraVan
             {                
                 HighScores.AddLast(new HighScoreItem(DI.Name, Int32.Parse(DI.Value)));
             }
+            Showhighscores();
+        }
+        private void Showhighscores()
+        {
             lvwscores.Items.Clear();
             ListViewItem lvi;
             foreach (HighScoreItem item in HighScores)
