@@ -121,9 +121,9 @@ namespace DalraVan {
                   Diameter, Diameter);
                 if (DrawBrush is System.Drawing.Drawing2D.LinearGradientBrush) {                    
                     System.Drawing.Drawing2D.LinearGradientBrush T = (System.Drawing.Drawing2D.LinearGradientBrush)DrawBrush;
+                    T.ResetTransform();                    
                     T.TranslateTransform(xPos, yPos);
                     T.WrapMode = System.Drawing.Drawing2D.WrapMode.TileFlipXY;
-                    T.ResetTransform();                    
                 }
                 if (ShapeType == ShapeTypeConstants.Shape_Circle) {
                     g.FillEllipse(DrawBrush, drawRect);

@@ -40,7 +40,7 @@ namespace DalraVan
             string hashvalue = PhpCompatible.Md5Hash(tohash);
             string URLDownload = "http://scores.example/hiscore/hiscores.php?action=submit" +
                 "&gameid=" + gamewebid.ToString() +
-                "&name=" + Name +
+                "&name=" + Uri.EscapeDataString(Name) +
                 "&score=" + score.ToString() +
                 "&hashvalue=" + hashvalue;
             downloadURL(URLDownload);
@@ -164,7 +164,7 @@ namespace DalraVan
             public static string Md5Hash(string pass)
             {
                      MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
-                     byte[] val= md5.ComputeHash(Encoding.Default.GetBytes(pass));
+                     byte[] val= md5.ComputeHash(Encoding.UTF8.GetBytes(pass));
                      StringBuilder hash = new StringBuilder();
                      for (int i = 0; i < val.Length; i++)
                      {

@@ -32,8 +32,8 @@ public class HighScoreTests
         string file = TableFile();
         using (frmhiscores form = new frmhiscores(0, file))
         {
-            form.PostScore("New", 850);
-            string[] expected = { "P1=1000", "P2=900", "New=850", "P3=800", "P4=700", "P5=600", "P6=500", "P7=400", "P8=300", "P9=200" };
+            form.PostScore("Zoë", 850);
+            string[] expected = { "P1=1000", "P2=900", "Zoë=850", "P3=800", "P4=700", "P5=600", "P6=500", "P7=400", "P8=300", "P9=200" };
             Assert.Equal(expected, Rows(form));
             using (frmhiscores reopened = new frmhiscores(0, file))
                 Assert.Equal(expected, Rows(reopened));

@@ -228,7 +228,7 @@ namespace JaltaVan.Configuration {
             while ((working = fromstream.ReadLine()) != null) {
                 working = working.Trim();
                 // now we just have to parse the event, whatever it is.                    
-                if (working.StartsWith("[")) {
+                if (working.StartsWith("[") && working.IndexOf(']') > -1) {
                     string sectionname = working.Substring(1, working.IndexOf(']') - 1);
                     String eolComment = "";
                     if (working.IndexOf(';') > -1)
@@ -261,7 +261,7 @@ namespace JaltaVan.Configuration {
             ///  </summary>
             ///  <param name="filename">the filename to save the INI to.</param>
         public void SaveINI(string filename) {
-            using (System.IO.StreamWriter sw = new System.IO.StreamWriter(System.IO.File.Create(filename), System.Text.Encoding.ASCII)) {
+            using (System.IO.StreamWriter sw = new System.IO.StreamWriter(System.IO.File.Create(filename), new System.Text.UTF8Encoding())) {
                 SaveINI(sw);
                 sw.Close();
             }
