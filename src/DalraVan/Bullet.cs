@@ -108,8 +108,8 @@ namespace DalraVan
             }
             else
             {
-                xx = x1 + (float)param * C;
-                yy = y1 + (float)param * D;
+                xx = x1 + param * C;
+                yy = y1 + param * D;
             }
 
             return distance(x, y, xx, yy);
@@ -119,7 +119,7 @@ namespace DalraVan
             if (Visible == false) return false;//No collision testing against an invisible bullet
             // A hit needs the centre distance to be strictly less than Radius + Size, and an
             // invisible bullet never hits.
-            return distance(xPos, yPos, (float)(Location.X), (float)(Location.Y)) < Radius + Size;
+            return distance(xPos, yPos, Location.X, Location.Y) < Radius + Size;
         }
     }
 
@@ -142,7 +142,7 @@ namespace DalraVan
 
         /*Do not use this on its own*/
         public ShapeRing(string shapesString, float Radius, float componentradius, float pframeincrement, float initangle, Func<int, Brush> shapeBrushfunc, Func<int, Pen> shapePenFunc)
-            : this((float)shapesString.Length, Radius, componentradius, pframeincrement, initangle, shapeBrushfunc, shapePenFunc)
+            : this(shapesString.Length, Radius, componentradius, pframeincrement, initangle, shapeBrushfunc, shapePenFunc)
         {
             int curshape = 0;
             foreach (DodgerPlayerShape psdp in shapecomponents)
@@ -212,9 +212,8 @@ namespace DalraVan
                 /*Create a new shape, supply a custom delegate if specified*/
                 if (shapeBrushfunc != null) shapeBrush = shapeBrushfunc(i);
                 if (shapePenFunc != null) shapePen = shapePenFunc(i);
-                float componentdistance = Radius;
-                shapecomponents.Add(new DodgerPlayerShape(this, (initangle + (float)ShapeAngleDistance * i), 
-                    shapeBrush, shapePen, componentradius, componentdistance));
+                shapecomponents.Add(new DodgerPlayerShape(this, (initangle + ShapeAngleDistance * i), 
+                    shapeBrush, shapePen, componentradius, Radius));
                 //Add it to our list
             }
         }
@@ -230,12 +229,12 @@ namespace DalraVan
                 // These are per-tick steps for each phase. Contracted radius 40, expanded 90 and
                 // expansiontime 50 give 1 pixel per tick while growing. If expanded equals
                 // contracted, every step is 0.
-                float ExpansionTics = (expandedradius - contractedradius) / expansiontime;
-                float ndTics = (expandedradius - contractedradius) / shrinktime;
-                float cET = (expandedComponentRadius - contractedComponentRadius) / expansiontime;
-                float cndT = (expandedComponentRadius - contractedComponentRadius) / shrinktime;
-                float EST = (this.ExpandedSpeed - contractedSpeed) / expansiontime;
-                float eNDT = (this.ExpandedSpeed - contractedSpeed) / shrinktime;
+                float radiusGrowStep = (expandedradius - contractedradius) / expansiontime;
+                float radiusShrinkStep = (expandedradius - contractedradius) / shrinktime;
+                float componentGrowStep = (expandedComponentRadius - contractedComponentRadius) / expansiontime;
+                float componentShrinkStep = (expandedComponentRadius - contractedComponentRadius) / shrinktime;
+                float speedGrowStep = (this.ExpandedSpeed - contractedSpeed) / expansiontime;
+                float speedShrinkStep = (this.ExpandedSpeed - contractedSpeed) / shrinktime;
                 // Phases by tick: below expansiontime it grows, up to expansiontime+expandedTime
                 // it holds, then it shrinks until +shrinktime, and after that it resets. With the
                 // defaults, ticks 1-49 grow, 50-550 hold, 551-599 shrink, and 601 resets. On ticks
@@ -243,15 +242,15 @@ namespace DalraVan
                 expansiontics += 1;
                 if (expansiontics < expansiontime)
                 {
-                    setRadius(this.getRadius() + ExpansionTics);
-                    setComponentRadius(this.getComponentRadius()+ cET);
-                    frameincrement += EST;
+                    setRadius(this.getRadius() + radiusGrowStep);
+                    setComponentRadius(this.getComponentRadius()+ componentGrowStep);
+                    frameincrement += speedGrowStep;
                 }
                 else if (expansiontics > expansiontime + expandedTime && expansiontics < expansiontime + expandedTime + shrinktime)
                 {
-                    setRadius(this.getRadius() - ndTics);
-                    setComponentRadius(this.getComponentRadius() - cndT);
-                    frameincrement -= eNDT;
+                    setRadius(this.getRadius() - radiusShrinkStep);
+                    setComponentRadius(this.getComponentRadius() - componentShrinkStep);
+                    frameincrement -= speedShrinkStep;
                 }
                 else if (expansiontics >  expansiontime + expandedTime + shrinktime)
                 {
@@ -333,8 +332,7 @@ namespace DalraVan
                 if (ParentShape != null)
                 {
                     // The parent's last position is cast to int, dropping the fraction.
-                    Point ptOffset = new Point((int)ParentShape.lastXPos, (int)ParentShape.lastYPos);
-                    return ptOffset;
+                    return new Point((int)ParentShape.lastXPos, (int)ParentShape.lastYPos);
                 }
                 else return mParentOffset;
             }
