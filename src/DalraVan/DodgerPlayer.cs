@@ -7,7 +7,7 @@ namespace DalraVan {
     // a 'player' is a collection of rings.
     public class DodgerPlayer {
         private List<ShapeRing> mShapeElements;
-        private Object nTag;
+        private Object mTag;
 
         public List<ShapeRing> ShapeElements {
             get {
@@ -18,8 +18,8 @@ namespace DalraVan {
             }
         }
         public Object Tag {
-            set { nTag = value; }
-            get { return nTag; }
+            set { mTag = value; }
+            get { return mTag; }
         }
         public DodgerPlayer(List<ShapeRing> pShapeElements) {
             ShapeElements = pShapeElements;
@@ -42,14 +42,14 @@ namespace DalraVan {
         }
 
         public int ShapeCount() {
-            int temp = 0;
+            int count = 0;
             foreach(ShapeRing SR in ShapeElements) {
                 foreach(DodgerPlayerShape DPS in SR.shapecomponents) {
                     if (DPS.Visible == true)
-                        temp++;
+                        count++;
                 }
             }
-            return temp;
+            return count;
         }
         public void Increment() {
             foreach(ShapeRing SH in ShapeElements) {

@@ -120,10 +120,10 @@ namespace DalraVan {
                   yPos - mRadius + mYOffset,
                   Diameter, Diameter);
                 if (DrawBrush is System.Drawing.Drawing2D.LinearGradientBrush) {                    
-                    System.Drawing.Drawing2D.LinearGradientBrush T = (System.Drawing.Drawing2D.LinearGradientBrush)DrawBrush;
-                    T.ResetTransform();                    
-                    T.TranslateTransform(xPos, yPos);
-                    T.WrapMode = System.Drawing.Drawing2D.WrapMode.TileFlipXY;
+                    System.Drawing.Drawing2D.LinearGradientBrush gradientBrush = (System.Drawing.Drawing2D.LinearGradientBrush)DrawBrush;
+                    gradientBrush.ResetTransform();                    
+                    gradientBrush.TranslateTransform(xPos, yPos);
+                    gradientBrush.WrapMode = System.Drawing.Drawing2D.WrapMode.TileFlipXY;
                 }
                 if (ShapeType == ShapeTypeConstants.Shape_Circle) {
                     g.FillEllipse(DrawBrush, drawRect);
