@@ -16,21 +16,20 @@ namespace DalraVan
         {
             WebClient webclient = new WebClient();
             UTF8Encoding utf8 = new UTF8Encoding();            
-            string webresult = utf8.GetString( webclient.DownloadData ( fromURL));
-            return webresult;
+            return utf8.GetString( webclient.DownloadData ( fromURL));
         }
         public int IsEligible_Internet(int score)
         {
             // asks the internet site if this score is eligible for the High Scores list
-            string test = "http://scores.example/hiscore/hiscores.php?action=eligible&score=" + 
+            string eligibleURL = "http://scores.example/hiscore/hiscores.php?action=eligible&score=" + 
                 score.ToString() + "&gameid=" + gamewebid.ToString();
-            Debug.Print(test);
-            string result = downloadURL(test);
-            int resultChange = Int32.Parse(result);
-            if (resultChange > 10 || resultChange < 1)
+            Debug.Print(eligibleURL);
+            string result = downloadURL(eligibleURL);
+            int position = Int32.Parse(result);
+            if (position > 10 || position < 1)
                 return 0;
             else
-                return resultChange;            
+                return position;            
         }
 
         public void SubmitInternetScore(string Name, int score)
@@ -66,14 +65,14 @@ namespace DalraVan
             {
                 if (CurNode.Value.Score < score)
                 {
-                    LinkedListNode<HighScoreItem> CurrentNode = CurNode;
+                    LinkedListNode<HighScoreItem> InsertNode = CurNode;
                     CurNode = HighScores.Last;
-                    while(CurNode != CurrentNode)
+                    while(CurNode != InsertNode)
                     {
                         CurNode.Value = CurNode.Previous.Value;
                         CurNode = CurNode.Previous;
                     }
-                    CurrentNode.Value = new HighScoreItem(Name, score);
+                    InsertNode.Value = new HighScoreItem(Name, score);
                     CurNode = null;
                 }
                 if (CurNode != null) CurNode = CurNode.Next;
@@ -126,11 +125,9 @@ namespace DalraVan
         private void Showhighscores()
         {
             lvwscores.Items.Clear();
-            ListViewItem lvi;
             foreach (HighScoreItem item in HighScores)
             {
-                lvi = new ListViewItem(new string[] { item.Name, item.Score.ToString() });
-                lvwscores.Items.Add(lvi);
+                lvwscores.Items.Add(new ListViewItem(new string[] { item.Name, item.Score.ToString() }));
             }
         }
 
@@ -161,14 +158,14 @@ namespace DalraVan
             }
         public sealed class PhpCompatible
         {
-            public static string Md5Hash(string pass)
+            public static string Md5Hash(string text)
             {
                      MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
-                     byte[] val= md5.ComputeHash(Encoding.UTF8.GetBytes(pass));
+                     byte[] hashBytes= md5.ComputeHash(Encoding.UTF8.GetBytes(text));
                      StringBuilder hash = new StringBuilder();
-                     for (int i = 0; i < val.Length; i++)
+                     for (int i = 0; i < hashBytes.Length; i++)
                      {
-                         hash.AppendFormat("{0:x2}", val[i]);
+                         hash.AppendFormat("{0:x2}", hashBytes[i]);
                      }
                      return hash.ToString();
  }
