@@ -113,18 +113,18 @@ namespace JaltaVan.Configuration {
                 return result;
             }
             set {
-                INIItem IInIt = (from w in getValues()
-                                 where (w.Name.Equals(index, StringComparison.OrdinalIgnoreCase))
-                                 select w).FirstOrDefault();
-                if (IInIt != null)
-                    INIItems.Remove(IInIt);
+                INIItem dupitem = (from w in getValues()
+                                   where (w.Name.Equals(index, StringComparison.OrdinalIgnoreCase))
+                                   select w).FirstOrDefault();
+                if (dupitem != null)
+                    INIItems.Remove(dupitem);
                 INIItems.Add(value);
 
             }
 
         }
         /// <summary>
-        /// this will that only contains and returns the items in this section that are data items.
+        /// Returns only the items in this section that are data items.
         /// </summary>
         /// <returns>A set of values in this section.</returns>
         public IEnumerable<INIDataItem> getValues() {
@@ -238,8 +238,7 @@ namespace JaltaVan.Configuration {
                     Sections.Add(Curset);
                 } else if (working.StartsWith(";")) {
                     // Comment.
-                    INIItem newc = new INIComment(working);
-                    Curset.INIItems.Add(newc);
+                    Curset.INIItems.Add(new INIComment(working));
                 } else {
                     // item
                     INIDataItem sitem = ParseINIValue(working);
